@@ -270,7 +270,7 @@ public class SentenceManager : MonoBehaviour {
 		}
 	}
 
-	private void PlusStatus(int No, int val) {
+	public static void PlusStatus(int No, int val) {
 		switch(No) {
 		case 0:
 			CurrentState.Pedigree = CurrentState.Pedigree + val;
