@@ -57,9 +57,9 @@ public static class Play
 				break;
 			case "pick": Press("Status_" + arg, () => GameObject.Find("SelectCanvas").GetComponent<SelectCanvasManager>().PushStatusButton(arg)); break;
 			case "decide": Press("DecideButton", main.PushNewLifeButton); break;
-			case "next": Press("NextButton", staging.PushButton); break;
-			case "confident": Press("ConfidentButton", staging.PushRestartButton); break;
-			case "unsure": Press("UnsureButton", staging.PushFaildRestartButton); break;
+			case "next": Press("NextButton", () => staging.PushButton()); break;
+			case "confident": Press("ConfidentButton", () => staging.PushRestartButton()); break;
+			case "unsure": Press("UnsureButton", () => staging.PushFaildRestartButton()); break;
 			case "ok": Press("ResultOKButton", main.PushCloseResultUi); break;
 			case "share": Press("ShareButton", main.PushShareButton); break;
 			case "record": Press("RecordButton", () => main.GetComponent<RecordManager>().PushOpenRecordView()); break;

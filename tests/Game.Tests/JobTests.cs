@@ -7,7 +7,8 @@ using Xunit;
 // One test a job, played through the scenes with the example's taps.
 public class JobTests : GameTest
 {
-	static int Babies() { return EngineLoop.Objects.Count(g => g.name.StartsWith("Baby") && g.name.EndsWith("(Clone)")); }
+	// the kinds of baby on the table
+	static int Babies() { return EngineLoop.Objects.Where(g => g.name.StartsWith("Baby") && g.name.EndsWith("(Clone)")).Select(g => g.name).Distinct().Count(); }
 
 	[Fact]
 	public void FirstLaunchTalksThroughTheNewGameAndBeginsSectionOne()
@@ -124,6 +125,8 @@ public class JobTests : GameTest
 		Assert.True(scores.Distinct().Count() > 10);
 		Assert.Equal("Hanakoの人生", Shown("ResultNameText"));
 		Assert.Contains("世界的な芸人", Shown("ResultMainText"));
+		Assert.Equal("69万3120円", Shown("TotalScore"));
+		Assert.Equal("Lv152", Save.LogInfo1[7]);
 		Assert.Equal("B", Shown("RankText"));
 		Assert.Contains("総合" + Save.LogInfo1[7], moving);
 		Assert.Contains("世界的な芸人", moving);
