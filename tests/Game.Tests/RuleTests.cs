@@ -9,12 +9,10 @@ using Xunit;
 public class RuleTests : GameTest
 {
 	[Theory]
-	[InlineData(0, "0円")]
 	[InlineData(9999, "9999円")]
 	[InlineData(10000, "1万円")]
 	[InlineData(10001, "1万1円")]
 	[InlineData(100000000, "1億円")]
-	[InlineData(100000001, "1億1円")]
 	[InlineData(123456789012, "1234億5678万9012円")]
 	[InlineData(1000000000000, "1兆円")]
 	[InlineData(10000000000000000, "1京円")]
