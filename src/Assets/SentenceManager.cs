@@ -1466,7 +1466,7 @@ public class SentenceManager : MonoBehaviour {
 				new string[]{ (this.sentenceEndFaild [0].Length + this.sentenceEndFaild [1].Length + this.sentenceEndFaild [2].Length + this.sentenceEndFaild [3].Length + this.sentenceEndFaild [4].Length).ToString(), "end-Life", this.sentenceEndFaild [5] }
 			};
 
-			j = this.sentenceEnd [0].Length + this.sentenceEnd [1].Length + this.sentenceEnd [2].Length + this.sentenceEnd [3].Length + this.sentenceEnd [4].Length + this.sentenceEnd [5].Length + this.sentenceEnd [6].Length;
+			j = this.sentenceEndFaild [0].Length + this.sentenceEndFaild [1].Length + this.sentenceEndFaild [2].Length + this.sentenceEndFaild [3].Length + this.sentenceEndFaild [4].Length + this.sentenceEndFaild [5].Length + this.sentenceEndFaild [6].Length;
 			this.stagingStatusBox [6] = this.DecideStatusStaging(statusHash, this.jobStatusStaging[jo], 13, 0, j, 4);
 			p++;
 			jo++;
@@ -1502,7 +1502,7 @@ public class SentenceManager : MonoBehaviour {
 				new string[]{ (this.sentenceEndFaild [0].Length + this.sentenceEndFaild [1].Length + this.sentenceEndFaild [2].Length + this.sentenceEndFaild [3].Length + this.sentenceEndFaild [4].Length).ToString(), "end-Life", this.sentenceEndFaild [5] }
 			};
 
-			j = this.sentenceEnd [0].Length + this.sentenceEnd [1].Length + this.sentenceEnd [2].Length + this.sentenceEnd [3].Length + this.sentenceEnd [4].Length + this.sentenceEnd [5].Length + this.sentenceEnd [6].Length;
+			j = this.sentenceEndFaild [0].Length + this.sentenceEndFaild [1].Length + this.sentenceEndFaild [2].Length + this.sentenceEndFaild [3].Length + this.sentenceEndFaild [4].Length + this.sentenceEndFaild [5].Length + this.sentenceEndFaild [6].Length;
 			this.stagingStatusBox [6] = this.DecideStatusStaging(statusHash, this.jobStatusStaging[jo], 12, 0, j, 4);
 
 			jo++;
@@ -1544,7 +1544,7 @@ public class SentenceManager : MonoBehaviour {
 				new string[]{ (this.sentenceEndFaild [0].Length + this.sentenceEndFaild [1].Length + this.sentenceEndFaild [2].Length + this.sentenceEndFaild [3].Length + this.sentenceEndFaild [4].Length + this.sentenceEndFaild [5].Length + this.sentenceEndFaild [6].Length).ToString(), "end-Life", this.sentenceEndFaild [7] }
 			};
 
-			j = this.sentenceEnd [0].Length + this.sentenceEnd [1].Length + this.sentenceEnd [2].Length + this.sentenceEnd [3].Length + this.sentenceEnd [4].Length + this.sentenceEnd [5].Length + this.sentenceEnd [6].Length + this.sentenceEnd [7].Length + this.sentenceEnd [8].Length;
+			j = this.sentenceEndFaild [0].Length + this.sentenceEndFaild [1].Length + this.sentenceEndFaild [2].Length + this.sentenceEndFaild [3].Length + this.sentenceEndFaild [4].Length + this.sentenceEndFaild [5].Length + this.sentenceEndFaild [6].Length + this.sentenceEndFaild [7].Length + this.sentenceEndFaild [8].Length;
 			this.stagingStatusBox [6] = this.DecideStatusStaging(statusHash, this.jobStatusStaging[jo], 11, 0, j, 4);
 			e++;
 			p++;
@@ -1581,7 +1581,7 @@ public class SentenceManager : MonoBehaviour {
 				new string[]{ (this.sentenceEndFaild [0].Length + this.sentenceEndFaild [1].Length + this.sentenceEndFaild [2].Length + this.sentenceEndFaild [3].Length + this.sentenceEndFaild [4].Length).ToString(), "end-Life", this.sentenceEndFaild [5] }
 			};
 
-			j = this.sentenceEnd [0].Length + this.sentenceEnd [1].Length + this.sentenceEnd [2].Length + this.sentenceEnd [3].Length + this.sentenceEnd [4].Length + this.sentenceEnd [5].Length + this.sentenceEnd [6].Length;
+			j = this.sentenceEndFaild [0].Length + this.sentenceEndFaild [1].Length + this.sentenceEndFaild [2].Length + this.sentenceEndFaild [3].Length + this.sentenceEndFaild [4].Length + this.sentenceEndFaild [5].Length + this.sentenceEndFaild [6].Length;
 			this.stagingStatusBox [6] = this.DecideStatusStaging(statusHash, this.jobStatusStaging[jo], 10, 0, j, 4);
 			e++;
 			jo++;

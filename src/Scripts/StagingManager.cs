@@ -450,7 +450,7 @@ public class StagingManager : MonoBehaviour {
 			if(stagingCoroutineState == "stop") yield break;
 
             // 経過時間に応じて、1文字ずつ増やす
-            int displayCharacterCount = (int)(Mathf.Clamp01((Time.time - timeElapsed) / timeUntilDisplay) * currentText.Length) + restartCount;
+            int displayCharacterCount = Mathf.Min((int)(Mathf.Clamp01((Time.time - timeElapsed) / timeUntilDisplay) * currentText.Length) + restartCount, currentText.Length);
 
             // 文字数の変更があれば、Textコンポーネントの表示文字数を更新
             if (displayCharacterCount > lastUpdateCharacter) {
@@ -1439,7 +1439,7 @@ public class StagingManager : MonoBehaviour {
 		val = val.Trim();
 		string ret = Regex.Replace(val, @" ", string.Empty);
 		ret = Regex.Replace(ret, @"([^ ])", @"$1" + System.Environment.NewLine);
-		ret = Regex.Replace(ret, @"ー", @"｜" + System.Environment.NewLine);
+		ret = Regex.Replace(ret, @"ー", @"｜");
 		return ret;
 	}
 

@@ -92,13 +92,15 @@ public class JobTests : GameTest
 	}
 
 	[Theory]
-	[InlineData("confident", "失敗", "売れない")]
-	[InlineData("unsure", "成功", "世界的な")]
-	public void TheChallengeGivesTheSuccessOrFailureLineAndItsPreJob(string button, string outcome, string preJob)
+	[InlineData("confident", "失敗", "売れない", 30)]
+	[InlineData("unsure", "成功", "世界的な", 30)]
+	[InlineData("confident", "失敗", "売れない", 8)]	// slow frames: more than a character a frame
+	public void TheChallengeGivesTheSuccessOrFailureLineAndItsPreJob(string button, string outcome, string preJob, int frameRate)
 	{
 		Do(NewGame);
 		Do(Life("Hanako", null).Take(13).ToArray());
 		Assert.Equal(ConstBalloon.Fight.TEXT, ConstBalloon.Fight.TEXT.Union(new[] { Shown("ConfidentButton"), Shown("UnsureButton") }));
+		Application.targetFrameRate = frameRate;
 		Do(button);
 		Assert.Contains(outcome, Shown("SubtitleText"));
 		Do("next", "next", "next");

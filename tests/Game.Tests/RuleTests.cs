@@ -56,6 +56,7 @@ public class RuleTests : GameTest
 		Assert.Equal(Band(101, 41), Money(101));
 		Assert.Equal(2500L, Money(50));
 		Assert.Equal(162L, Money(18));
+		Assert.Equal(7L, Money(12));
 		Assert.Equal(0L, Money(9));
 		CurrentState.statusHash = "10000000001300000000000000000000";	// band column 1
 		Assert.Equal(1L, Money(9));
@@ -160,6 +161,25 @@ public class RuleTests : GameTest
 		DataManager.SaveCurrentData();
 		Launch();
 		Assert.Equal("Normal", CurrentState.spirit);
+	}
+
+	// every baby of the drawn kind may be the one to name: normal 0-8, rare 9-11, S-rare 12-13
+	[Theory]
+	[InlineData(1, "Normal", 0, 9)]
+	[InlineData(2, "Rare", 9, 3)]
+	[InlineData(3, "SRare", 12, 2)]
+	public void EachBabyOfTheDrawnKindCanBeTheOneToName(int section, string kind, int first, int count)
+	{
+		var main = Component<MainManager>("MainManager");
+		var drawn = new System.Collections.Generic.HashSet<int>();
+		for (int i = 0; i < 200; i++)
+		{
+			Save.RareProbability = Save.SRareProbability = 1;
+			Call(main, "CreateBabyObjects", section);
+			Assert.Equal(kind, CurrentState.spirit);
+			drawn.Add(int.Parse(CurrentState.spiritNo));
+		}
+		Assert.Equal(Enumerable.Range(first, count), drawn.OrderBy(n => n));
 	}
 
 	[Fact]

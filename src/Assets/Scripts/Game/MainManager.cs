@@ -234,16 +234,16 @@ public class MainManager : MonoBehaviour {
                 CurrentState.startBabyText = ConstBalloon.BabyTalk.SSRare[0];
                 break;
             case "SRare":
-                spiritNum = Random.Range(12, 13);
+                spiritNum = Random.Range(12, 14);
 
                 CurrentState.startBabyText = ConstBalloon.BabyTalk.SRare[Random.Range(0, 2)];
                 break;
             case "Rare":
-                spiritNum = Random.Range(9, 11);
+                spiritNum = Random.Range(9, 12);
                 CurrentState.startBabyText = ConstBalloon.BabyTalk.Rare[Random.Range(0, 4)];
                 break;
             default:
-                spiritNum = Random.Range(0, 8);
+                spiritNum = Random.Range(0, 9);
                 CurrentState.startBabyText = ConstBalloon.BabyTalk.NORMAL[Random.Range(0, 8)];
                 break;
         }
@@ -967,7 +967,7 @@ public class MainManager : MonoBehaviour {
                     break;
             }
         }
-        else if (CurrentState.currentLv < 20)
+        else if (CurrentState.currentLv >= 15 && CurrentState.currentLv < 20)
         {
             switch (stautsHashConvert)
             {
