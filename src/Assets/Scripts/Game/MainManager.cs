@@ -587,18 +587,18 @@ public class MainManager : MonoBehaviour {
         };
         BalloonMethodWithCallBack(str);
     }
-    //Iton.ValueToから持ってきたカスタムコールバック
+    //iTween.ValueToから持ってきたカスタムコールバック
     void OnUpdateEffectPanelRelateBabyPositionX(float val)
     {
         effectPanelRelateBabyRectTransform.anchoredPosition = new Vector2(val, 0f);
     }
-    //Iton.ValueToから持ってきたカスタムコールバック
+    //iTween.ValueToから持ってきたカスタムコールバック
     void OnUpdatePointLightintensity(float val)
     {
         PointLight.intensity = val;
         PointLightNearTable.intensity = val;
     }
-    //Iton.ValueToから持ってきたカスタムコールバック
+    //iTween.ValueToから持ってきたカスタムコールバック
     void OnUpdateDirectionalLightintensity(float val)
     {
         DirectionalLight.intensity = val;
