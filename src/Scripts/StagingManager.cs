@@ -412,7 +412,7 @@ public class StagingManager : MonoBehaviour {
 		if(restartCount == 0) {
 
 			// 先にパネルアニメーションを挟む
-			animatePanelBetweenSection(0f,((float)Screen.width * -2));
+			animatePanelBetweenSection(0f,Screen.width * -2);
 			yield return new WaitForSeconds(animatePanelTime);
 
 
@@ -431,11 +431,11 @@ public class StagingManager : MonoBehaviour {
 
 			// 3Dの場合、再計算する必要がある為、下記を追加。
 			Vector3 chrPosition = chrIns.transform.localPosition;
-			chrPosition.z = -53.8f - (-4.6f) * ((float)Screen.width / (float)Screen.height);
+			chrPosition.z = -53.8f - (-4.6f) * ((float)Screen.width / Screen.height);
 			chrIns.transform.localPosition = chrPosition;
 
 
-			animatePanelBetweenSection(((float)Screen.width * -2),((float)Screen.width * -4));
+			animatePanelBetweenSection(Screen.width * -2,Screen.width * -4);
 			yield return new WaitForSeconds(animatePanelTime);
 		}
 
@@ -543,7 +543,7 @@ public class StagingManager : MonoBehaviour {
 		audioManager.WhiteOut(2);
 
 		// 次回シーン遷移して評価が出るまで時間を用意する必要があるため
-		mainManager.animatePanelBetweenSection(0f,((float)Screen.width * -2));
+		mainManager.animatePanelBetweenSection(0f,Screen.width * -2);
 		yield return new WaitForSeconds(1f);
 
 		// ここから遷移後
@@ -551,7 +551,7 @@ public class StagingManager : MonoBehaviour {
 
 		SceneManager.LoadScene("Main");
 		mainManager.ViewResult();
-        mainManager.animatePanelBetweenSection(((float)Screen.width * -2), ((float)Screen.width * -4));
+        mainManager.animatePanelBetweenSection(Screen.width * -2, Screen.width * -4);
     }
 
 	/// <summary>
@@ -633,7 +633,7 @@ public class StagingManager : MonoBehaviour {
 
 			// 3Dの場合、再計算する必要がある為、下記を追加。
 			Vector3 chrBrotherInsPosition = chrBrotherIns.transform.localPosition;
-			chrBrotherInsPosition.z = 9f - (5.13f) * ((float)Screen.width / (float)Screen.height);
+			chrBrotherInsPosition.z = 9f - (5.13f) * ((float)Screen.width / Screen.height);
 			chrBrotherIns.transform.localPosition = chrBrotherInsPosition;
 
 			// 疑似的にアニメーションさせる
@@ -684,7 +684,7 @@ public class StagingManager : MonoBehaviour {
 
 			// 3Dの場合、再計算する必要がある為、下記を追加。
 			Vector3 chrParentInsPosition = chrParentIns.transform.localPosition;
-			chrParentInsPosition.z = 9f - (5.13f) * ((float)Screen.width / (float)Screen.height);
+			chrParentInsPosition.z = 9f - (5.13f) * ((float)Screen.width / Screen.height);
 			chrParentIns.transform.localPosition = chrParentInsPosition;
 
 			// 疑似的にアニメーションさせる
@@ -782,7 +782,7 @@ public class StagingManager : MonoBehaviour {
 
 			// 3Dの場合、再計算する必要がある為、下記を追加。
 			Vector3 middle1DreamPlaceInsPosition = middle1DreamPlaceIns.transform.localPosition;
-			middle1DreamPlaceInsPosition.z = -48.7f - (6.3f) * ((float)Screen.width / (float)Screen.height);
+			middle1DreamPlaceInsPosition.z = -48.7f - (6.3f) * ((float)Screen.width / Screen.height);
 			middle1DreamPlaceIns.transform.localPosition = middle1DreamPlaceInsPosition;
 
 			// 疑似的にアニメーションさせる
@@ -820,7 +820,7 @@ public class StagingManager : MonoBehaviour {
 
 			// 3Dの場合、再計算する必要がある為、下記を追加。
 			Vector3 middle1EnemyInsPosition = middle1EnemyIns.transform.localPosition;
-			middle1EnemyInsPosition.z = -52.3f - (6.8f) * ((float)Screen.width / (float)Screen.height);
+			middle1EnemyInsPosition.z = -52.3f - (6.8f) * ((float)Screen.width / Screen.height);
 			middle1EnemyIns.transform.localPosition = middle1EnemyInsPosition;
 
 			// 疑似的にアニメーションさせる
@@ -948,7 +948,7 @@ public class StagingManager : MonoBehaviour {
 
 			// 3Dの場合、再計算する必要がある為、下記を追加。
 			Vector3 middle2PowerInsPosition = middle2PowerIns.transform.localPosition;
-			middle2PowerInsPosition.z = -54f - (4.6f) * ((float)Screen.width / (float)Screen.height);
+			middle2PowerInsPosition.z = -54f - (4.6f) * ((float)Screen.width / Screen.height);
 			middle2PowerIns.transform.localPosition = middle2PowerInsPosition;
 
 			// 疑似的にアニメーションさせる
@@ -983,7 +983,7 @@ public class StagingManager : MonoBehaviour {
 
 			// 3Dの場合、再計算する必要がある為、下記を追加。
 			Vector3 middle2EnemyInsPosition = middle2EnemyIns.transform.localPosition;
-			middle2EnemyInsPosition.z = -52.3f - (6.8f) * ((float)Screen.width / (float)Screen.height);
+			middle2EnemyInsPosition.z = -52.3f - (6.8f) * ((float)Screen.width / Screen.height);
 			middle2EnemyIns.transform.localPosition = middle2EnemyInsPosition;
 
 			// 疑似的にアニメーションさせる
@@ -1020,7 +1020,7 @@ public class StagingManager : MonoBehaviour {
 
 			// 3Dの場合、再計算する必要がある為、下記を追加。
 			Vector3 middle3EnemyInsPosition = middle3EnemyIns.transform.localPosition;
-			middle3EnemyInsPosition.z = -52.3f - (6.8f) * ((float)Screen.width / (float)Screen.height);
+			middle3EnemyInsPosition.z = -52.3f - (6.8f) * ((float)Screen.width / Screen.height);
 			middle3EnemyIns.transform.localPosition = middle3EnemyInsPosition;
 
 			// 疑似的にアニメーションさせる
@@ -1058,7 +1058,7 @@ public class StagingManager : MonoBehaviour {
 
 			// 3Dの場合、再計算する必要がある為、下記を追加。
 			Vector3 middle3DreamPlaceInsPosition = middle3DreamPlaceIns.transform.localPosition;
-			middle3DreamPlaceInsPosition.z = -48.7f - (6.3f) * ((float)Screen.width / (float)Screen.height);
+			middle3DreamPlaceInsPosition.z = -48.7f - (6.3f) * ((float)Screen.width / Screen.height);
 			middle3DreamPlaceIns.transform.localPosition = middle3DreamPlaceInsPosition;
 
 			// 疑似的にアニメーションさせる
@@ -1150,7 +1150,7 @@ public class StagingManager : MonoBehaviour {
 
 			// 3Dの場合、再計算する必要がある為、下記を追加。
 			Vector3 middle3PowerInsPosition = middle3PowerIns.transform.localPosition;
-			middle3PowerInsPosition.z = -54f - (4.6f) * ((float)Screen.width / (float)Screen.height);
+			middle3PowerInsPosition.z = -54f - (4.6f) * ((float)Screen.width / Screen.height);
 			middle3PowerIns.transform.localPosition = middle3PowerInsPosition;
 
 
@@ -1201,7 +1201,7 @@ public class StagingManager : MonoBehaviour {
 
 			// 3Dの場合、再計算する必要がある為、下記を追加。
 			Vector3 endPowerInsPosition = endPowerIns.transform.localPosition;
-			endPowerInsPosition.z = -54f - (4.6f) * ((float)Screen.width / (float)Screen.height);
+			endPowerInsPosition.z = -54f - (4.6f) * ((float)Screen.width / Screen.height);
 			endPowerIns.transform.localPosition = endPowerInsPosition;
 
 			// 疑似的にアニメーションさせる
@@ -1251,7 +1251,7 @@ public class StagingManager : MonoBehaviour {
 
 			// 3Dの場合、再計算する必要がある為、下記を追加。
 			Vector3 endExEnemyInsPosition = endExEnemyIns.transform.localPosition;
-			endExEnemyInsPosition.z = -52.3f - (6.8f) * ((float)Screen.width / (float)Screen.height);
+			endExEnemyInsPosition.z = -52.3f - (6.8f) * ((float)Screen.width / Screen.height);
 			endExEnemyIns.transform.localPosition = endExEnemyInsPosition;
 
 			// 疑似的にアニメーションさせる
@@ -1280,7 +1280,7 @@ public class StagingManager : MonoBehaviour {
 
 			// 3Dの場合、再計算する必要がある為、下記を追加。
 			Vector3 endExPowerInsPosition = endExPowerIns.transform.localPosition;
-			endExPowerInsPosition.z = -54f - (4.6f) * ((float)Screen.width / (float)Screen.height);
+			endExPowerInsPosition.z = -54f - (4.6f) * ((float)Screen.width / Screen.height);
 			endExPowerIns.transform.localPosition = endExPowerInsPosition;
 
 			// 疑似的にアニメーションさせる
@@ -1315,7 +1315,7 @@ public class StagingManager : MonoBehaviour {
 
 			// 3Dの場合、再計算する必要がある為、下記を追加。
 			Vector3 endReEnemyInsPosition = endReEnemyIns.transform.localPosition;
-			endReEnemyInsPosition.z = -52.3f - (6.8f) * ((float)Screen.width / (float)Screen.height);
+			endReEnemyInsPosition.z = -52.3f - (6.8f) * ((float)Screen.width / Screen.height);
 			endReEnemyIns.transform.localPosition = endReEnemyInsPosition;
 
 			// 疑似的にアニメーションさせる

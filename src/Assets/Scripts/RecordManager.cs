@@ -92,7 +92,7 @@ public class RecordManager : MonoBehaviour
 		ViewCount(IndividualWorld,    DataManager.LoadData.IndividualWorld);
 		ViewCount(CuriosityWorld,     DataManager.LoadData.CuriosityWorld);
 		ViewCount(FantasyWorld,       DataManager.LoadData.FantasyWorld);
-		float a = (float)((double)DataManager.LoadData.TotalWorldPlus / (double)DataManager.LoadData.TargetMoney);
+		float a = (float)((double)DataManager.LoadData.TotalWorldPlus / DataManager.LoadData.TargetMoney);
 		DataManager.LoadData.TotalWorldPercent = a;
 		TitleText.text = "次の目標金額(Lv" + DataManager.LoadData.GameSection.ToString() + ")" + 
 			"\u00A0" + ResultManager.ConvertPopulationText(DataManager.LoadData.TargetMoney);
@@ -107,7 +107,7 @@ public class RecordManager : MonoBehaviour
 	
 	private void ViewCount(Text originComp, long val)
 	{
-		float colorVal = (float)((double)val / (double)DataManager.LoadData.TargetMoney) * 25f;
+		float colorVal = (float)((double)val / DataManager.LoadData.TargetMoney) * 25f;
 		
 		if (colorVal >= 10f)
 		{

@@ -81,7 +81,7 @@ public class ResultManager : MonoBehaviour
 	IEnumerator CreateIns(string str)
 	{
 		audioManager.Result(1);
-		GameObject lvIns = Instantiate(movingScore) as GameObject;
+		GameObject lvIns = Instantiate(movingScore);
 		lvIns.GetComponent<Text>().text = str;
 		lvIns.transform.SetParent(resultCanvas.transform, false);
 		lvIns.GetComponent<Animator>().SetBool("MovingScore", true);

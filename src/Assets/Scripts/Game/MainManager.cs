@@ -251,7 +251,7 @@ public class MainManager : MonoBehaviour {
         //MainのUI用に保存
         CurrentState.spiritNo = spiritNum.ToString();
 
-        GameObject ins1 = GameObject.Instantiate(babyObjects[spiritNum]) as GameObject;
+        GameObject ins1 = GameObject.Instantiate(babyObjects[spiritNum]);
         ins1.layer = LayerMask.NameToLayer("Baby");
         ins1.transform.SetParent(babyPosition[0].transform, false);
 
@@ -358,25 +358,25 @@ public class MainManager : MonoBehaviour {
 
         int tmp;
         tmp = Random.Range(0, loop);
-        GameObject ins2 = GameObject.Instantiate(babyObjects[cahce[tmp]]) as GameObject;
+        GameObject ins2 = GameObject.Instantiate(babyObjects[cahce[tmp]]);
         cahce.RemoveAt(tmp);
         loop--;
         ins2.transform.SetParent(babyPosition[1].transform, false);
 
         tmp = Random.Range(0, loop);
-        GameObject ins3 = GameObject.Instantiate(babyObjects[cahce[tmp]]) as GameObject;
+        GameObject ins3 = GameObject.Instantiate(babyObjects[cahce[tmp]]);
         cahce.RemoveAt(tmp);
         loop--;
         ins3.transform.SetParent(babyPosition[2].transform, false);
 
         tmp = Random.Range(0, loop);
-        GameObject ins4 = GameObject.Instantiate(babyObjects[cahce[tmp]]) as GameObject;
+        GameObject ins4 = GameObject.Instantiate(babyObjects[cahce[tmp]]);
         cahce.RemoveAt(tmp);
         loop--;
         ins4.transform.SetParent(babyPosition[3].transform, false);
 
         tmp = Random.Range(0, loop);
-        GameObject ins5 = GameObject.Instantiate(babyObjects[cahce[tmp]]) as GameObject;
+        GameObject ins5 = GameObject.Instantiate(babyObjects[cahce[tmp]]);
         cahce.RemoveAt(tmp);
         loop--;
         ins5.transform.SetParent(babyPosition[4].transform, false);
@@ -1063,7 +1063,7 @@ public class MainManager : MonoBehaviour {
         DataManager.LoadData.LogInfo2 = (string[])DataManager.LoadData.LogInfo1.Clone();
 
         DataManager.LoadData.LogInfo1[0] = CurrentState.spiritNo;
-        DataManager.LoadData.LogInfo1[1] = CurrentState.name.ToString();
+        DataManager.LoadData.LogInfo1[1] = CurrentState.name;
         DataManager.LoadData.LogInfo1[2] = CurrentState.addStatus[0];
         DataManager.LoadData.LogInfo1[3] = CurrentState.addStatus[1];
         DataManager.LoadData.LogInfo1[4] = CurrentState.addStatus[2];
@@ -1083,7 +1083,7 @@ public class MainManager : MonoBehaviour {
             DataManager.LoadData.TrophyConfirmationBox[0] = CurrentState.currentLv;
 
             DataManager.LoadData.TrophyInfo1[0] = CurrentState.spiritNo;
-            DataManager.LoadData.TrophyInfo1[1] = CurrentState.name.ToString();
+            DataManager.LoadData.TrophyInfo1[1] = CurrentState.name;
             DataManager.LoadData.TrophyInfo1[2] = CurrentState.addStatus[0];
             DataManager.LoadData.TrophyInfo1[3] = CurrentState.addStatus[1];
             DataManager.LoadData.TrophyInfo1[4] = CurrentState.addStatus[2];
@@ -1099,7 +1099,7 @@ public class MainManager : MonoBehaviour {
             DataManager.LoadData.TrophyConfirmationBox[1] = CurrentState.currentLv;
 
             DataManager.LoadData.TrophyInfo2[0] = CurrentState.spiritNo;
-            DataManager.LoadData.TrophyInfo2[1] = CurrentState.name.ToString();
+            DataManager.LoadData.TrophyInfo2[1] = CurrentState.name;
             DataManager.LoadData.TrophyInfo2[2] = CurrentState.addStatus[0];
             DataManager.LoadData.TrophyInfo2[3] = CurrentState.addStatus[1];
             DataManager.LoadData.TrophyInfo2[4] = CurrentState.addStatus[2];
@@ -1115,7 +1115,7 @@ public class MainManager : MonoBehaviour {
             DataManager.LoadData.TrophyConfirmationBox[2] = score;
 
             DataManager.LoadData.TrophyInfo3[0] = CurrentState.spiritNo;
-            DataManager.LoadData.TrophyInfo3[1] = CurrentState.name.ToString();
+            DataManager.LoadData.TrophyInfo3[1] = CurrentState.name;
             DataManager.LoadData.TrophyInfo3[2] = CurrentState.addStatus[0];
             DataManager.LoadData.TrophyInfo3[3] = CurrentState.addStatus[1];
             DataManager.LoadData.TrophyInfo3[4] = CurrentState.addStatus[2];
@@ -1131,7 +1131,7 @@ public class MainManager : MonoBehaviour {
             DataManager.LoadData.TrophyConfirmationBox[3] = score;
 
             DataManager.LoadData.TrophyInfo4[0] = CurrentState.spiritNo;
-            DataManager.LoadData.TrophyInfo4[1] = CurrentState.name.ToString();
+            DataManager.LoadData.TrophyInfo4[1] = CurrentState.name;
             DataManager.LoadData.TrophyInfo4[2] = CurrentState.addStatus[0];
             DataManager.LoadData.TrophyInfo4[3] = CurrentState.addStatus[1];
             DataManager.LoadData.TrophyInfo4[4] = CurrentState.addStatus[2];
