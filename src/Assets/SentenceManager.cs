@@ -1778,9 +1778,8 @@ public class SentenceManager : MonoBehaviour {
 				nowTime = (int)(startTime + Mathf.Round(totalTime / j * (i + 1)));
 			}
 		} else {
-			string[][] hoge = new string[1][];
-			hoge [0] = new string[]{ originBox [0] [0], ((endTime - startTime) / 2).ToString() ,"1"};
-			statusStaging = hoge;
+			statusStaging = new string[1][];
+			statusStaging [0] = new string[]{ originBox [0] [0], ((endTime - startTime) / 2).ToString() ,"1"};
 		}
 		return statusStaging;
 
