@@ -62,7 +62,7 @@ public class MainManager : MonoBehaviour {
     static Dictionary<string, int> fr;  //FR算出結果格納場所
 
     private event System.Action BalloonCallBackMethod;  //イメージはLambda式。コード行数を減らす
-    private event System.Action destoryBabyCallBackMethod;  //イメージはLambda式。コード行数を減らす
+    private event System.Action destroyBabyCallBackMethod;  //イメージはLambda式。コード行数を減らす
 
     //初回起動
     void Start()
@@ -256,133 +256,133 @@ public class MainManager : MonoBehaviour {
         ins1.transform.SetParent(babyPosition[0].transform, false);
 
         //等確率させるために、配列オブジェクト削除して再生成リセット
-        var cahce = new List<int>();
+        var cache = new List<int>();
         int loop;
         if (gameSection < 2)
         {
             //レベル１クリア以下
-            cahce.Add(0);
-            cahce.Add(1);
-            cahce.Add(2);
-            cahce.Add(3);
-            cahce.Add(4);
-            cahce.Add(5);
-            cahce.Add(6);
-            cahce.Add(7);
-            cahce.Add(8);
+            cache.Add(0);
+            cache.Add(1);
+            cache.Add(2);
+            cache.Add(3);
+            cache.Add(4);
+            cache.Add(5);
+            cache.Add(6);
+            cache.Add(7);
+            cache.Add(8);
             loop = 9;
 
         }
         else if (gameSection < 3)
         {
             //レベル２クリア以下
-            cahce.Add(0);
-            cahce.Add(1);
-            cahce.Add(2);
-            cahce.Add(3);
-            cahce.Add(4);
-            cahce.Add(5);
-            cahce.Add(6);
-            cahce.Add(7);
-            cahce.Add(8);
-            cahce.Add(9);
-            cahce.Add(10);
-            cahce.Add(11);
+            cache.Add(0);
+            cache.Add(1);
+            cache.Add(2);
+            cache.Add(3);
+            cache.Add(4);
+            cache.Add(5);
+            cache.Add(6);
+            cache.Add(7);
+            cache.Add(8);
+            cache.Add(9);
+            cache.Add(10);
+            cache.Add(11);
             loop = 12;
 
         }
         else if (gameSection < 4)
         {
             //レベル３クリア以下
-            cahce.Add(0);
-            cahce.Add(1);
-            cahce.Add(2);
-            cahce.Add(3);
-            cahce.Add(4);
-            cahce.Add(5);
-            cahce.Add(6);
-            cahce.Add(7);
-            cahce.Add(8);
-            cahce.Add(9);
-            cahce.Add(10);
-            cahce.Add(11);
-            cahce.Add(12);
-            cahce.Add(13);
+            cache.Add(0);
+            cache.Add(1);
+            cache.Add(2);
+            cache.Add(3);
+            cache.Add(4);
+            cache.Add(5);
+            cache.Add(6);
+            cache.Add(7);
+            cache.Add(8);
+            cache.Add(9);
+            cache.Add(10);
+            cache.Add(11);
+            cache.Add(12);
+            cache.Add(13);
             loop = 14;
 
         }
         else if (gameSection < 5)
         {
             //レベル４クリア以下
-            cahce.Add(0);
-            cahce.Add(1);
-            cahce.Add(2);
-            cahce.Add(3);
-            cahce.Add(4);
-            cahce.Add(5);
-            cahce.Add(6);
-            cahce.Add(7);
-            cahce.Add(8);
-            cahce.Add(9);
-            cahce.Add(10);
-            cahce.Add(11);
-            cahce.Add(12);
-            cahce.Add(13);
-            cahce.Add(14);
+            cache.Add(0);
+            cache.Add(1);
+            cache.Add(2);
+            cache.Add(3);
+            cache.Add(4);
+            cache.Add(5);
+            cache.Add(6);
+            cache.Add(7);
+            cache.Add(8);
+            cache.Add(9);
+            cache.Add(10);
+            cache.Add(11);
+            cache.Add(12);
+            cache.Add(13);
+            cache.Add(14);
             loop = 15;
         }
         else
         {
             //レベル５以上
-            cahce.Add(0);
-            cahce.Add(1);
-            cahce.Add(2);
-            cahce.Add(3);
-            cahce.Add(4);
-            cahce.Add(5);
-            cahce.Add(6);
-            cahce.Add(7);
-            cahce.Add(8);
-            cahce.Add(9);
-            cahce.Add(10);
-            cahce.Add(11);
-            cahce.Add(12);
-            cahce.Add(13);
-            cahce.Add(14);
-            cahce.Add(15);
+            cache.Add(0);
+            cache.Add(1);
+            cache.Add(2);
+            cache.Add(3);
+            cache.Add(4);
+            cache.Add(5);
+            cache.Add(6);
+            cache.Add(7);
+            cache.Add(8);
+            cache.Add(9);
+            cache.Add(10);
+            cache.Add(11);
+            cache.Add(12);
+            cache.Add(13);
+            cache.Add(14);
+            cache.Add(15);
             loop = 16;
         }
 
-        cahce.RemoveAt(spiritNum);
+        cache.RemoveAt(spiritNum);
         loop--;
 
         int tmp;
         tmp = Random.Range(0, loop);
-        GameObject ins2 = GameObject.Instantiate(babyObjects[cahce[tmp]]);
-        cahce.RemoveAt(tmp);
+        GameObject ins2 = GameObject.Instantiate(babyObjects[cache[tmp]]);
+        cache.RemoveAt(tmp);
         loop--;
         ins2.transform.SetParent(babyPosition[1].transform, false);
 
         tmp = Random.Range(0, loop);
-        GameObject ins3 = GameObject.Instantiate(babyObjects[cahce[tmp]]);
-        cahce.RemoveAt(tmp);
+        GameObject ins3 = GameObject.Instantiate(babyObjects[cache[tmp]]);
+        cache.RemoveAt(tmp);
         loop--;
         ins3.transform.SetParent(babyPosition[2].transform, false);
 
         tmp = Random.Range(0, loop);
-        GameObject ins4 = GameObject.Instantiate(babyObjects[cahce[tmp]]);
-        cahce.RemoveAt(tmp);
+        GameObject ins4 = GameObject.Instantiate(babyObjects[cache[tmp]]);
+        cache.RemoveAt(tmp);
         loop--;
         ins4.transform.SetParent(babyPosition[3].transform, false);
 
         tmp = Random.Range(0, loop);
-        GameObject ins5 = GameObject.Instantiate(babyObjects[cahce[tmp]]);
-        cahce.RemoveAt(tmp);
+        GameObject ins5 = GameObject.Instantiate(babyObjects[cache[tmp]]);
+        cache.RemoveAt(tmp);
         loop--;
         ins5.transform.SetParent(babyPosition[4].transform, false);
 
         // 処理を用意
-        destoryBabyCallBackMethod = () =>
+        destroyBabyCallBackMethod = () =>
         {
             //select選択時でオブジェクトを削除しないと、だぶってみえる
             Destroy(ins1);
@@ -723,7 +723,7 @@ public class MainManager : MonoBehaviour {
         effectCanvasRelateBaby.gameObject.SetActive(false);
 
         //コールバック関数を起動ーー＞赤ちゃんの破壊処理
-        destoryBabyCallBackMethod();
+        destroyBabyCallBackMethod();
 
         // シーンをロード
         SceneManager.LoadScene("Road");
@@ -890,7 +890,7 @@ public class MainManager : MonoBehaviour {
     long DecidePopulation()
     {
 
-        int stautsHashConvert = int.Parse(CurrentState.statusHash.Substring(8, 4)) / 13 % 3;
+        int statusHashConvert = int.Parse(CurrentState.statusHash.Substring(8, 4)) / 13 % 3;
 
         //中央値を求める
         float random = int.Parse(CurrentState.statusHash.Substring(5, 1)) + 1;
@@ -898,7 +898,7 @@ public class MainManager : MonoBehaviour {
         //尺取り虫
         if (CurrentState.currentLv > 1000)
         {
-            switch (stautsHashConvert)
+            switch (statusHashConvert)
             {
                 case 0:
                     random = 10000 + random;
@@ -913,7 +913,7 @@ public class MainManager : MonoBehaviour {
         }
         else if (CurrentState.currentLv > 500)
         {
-            switch (stautsHashConvert)
+            switch (statusHashConvert)
             {
                 case 0:
                     random = 1000 + random;
@@ -927,7 +927,7 @@ public class MainManager : MonoBehaviour {
         }
         else if (CurrentState.currentLv > 300)
         {
-            switch (stautsHashConvert)
+            switch (statusHashConvert)
             {
                 case 0:
                     random = 400 + random;
@@ -941,7 +941,7 @@ public class MainManager : MonoBehaviour {
         }
         else if (CurrentState.currentLv > 200)
         {
-            switch (stautsHashConvert)
+            switch (statusHashConvert)
             {
                 case 0:
                     random = 100 + random;
@@ -955,7 +955,7 @@ public class MainManager : MonoBehaviour {
         }
         else if (CurrentState.currentLv > 100)
         {
-            switch (stautsHashConvert)
+            switch (statusHashConvert)
             {
                 case 0:
                     random = 40 + random;
@@ -969,7 +969,7 @@ public class MainManager : MonoBehaviour {
         }
         else if (CurrentState.currentLv >= 15 && CurrentState.currentLv < 20)
         {
-            switch (stautsHashConvert)
+            switch (statusHashConvert)
             {
                 case 0:
                     random = 0.5f;
@@ -983,7 +983,7 @@ public class MainManager : MonoBehaviour {
         }
         else if (CurrentState.currentLv < 15)
         {
-            switch (stautsHashConvert)
+            switch (statusHashConvert)
             {
                 case 0:
                     random = 0.05f;
@@ -1002,7 +1002,7 @@ public class MainManager : MonoBehaviour {
         //体裁が悪いから0人は排除
         if (CurrentState.currentLv < 10)
         {
-            switch (stautsHashConvert)
+            switch (statusHashConvert)
             {
                 case 0:
                     resultScore = 0;
@@ -1193,7 +1193,7 @@ public class MainManager : MonoBehaviour {
         //世界人口をナインまで引き上げる
         if (DataManager.LoadData.TotalWorldPlus >= DataManager.LoadData.TargetMoney && DataManager.LoadData.GameSection < 9)
         {
-            StartCoroutine(NextGameSevtionCoroutine());
+            StartCoroutine(NextGameSectionCoroutine());
         }
         else
         {
@@ -1318,7 +1318,7 @@ public class MainManager : MonoBehaviour {
     }
 
     //世界人口を超えていたら次のゲームスセクションへ
-    IEnumerator NextGameSevtionCoroutine()
+    IEnumerator NextGameSectionCoroutine()
     {
 
         //とびらアニメを展開
@@ -1395,7 +1395,7 @@ public class MainManager : MonoBehaviour {
 
         //ゲームをニューゲームにリセットする
         DataManager.LoadData.GameSection = section;
-        this.UpTagetMoney();
+        this.UpTargetMoney();
         this.gameObject.GetComponent<RecordManager>().Redisplay();
 
         //数値が割り出したらロード用データをセーブ
@@ -1418,7 +1418,7 @@ public class MainManager : MonoBehaviour {
     /// <summary>
     /// 世界人口とターゲット人口を差し替えるメソッド
     /// </summary>
-    private void UpTagetMoney()
+    private void UpTargetMoney()
     {
         switch (DataManager.LoadData.GameSection)
         {
