@@ -118,7 +118,7 @@ public class StagingManager : MonoBehaviour {
     private int stagingStatusCount = 0;
 
 
-    private string stagingStatus = "roop";
+    private string stagingStatus = "loop";
     private string stagingCoroutineState = "go";
 
 
@@ -129,7 +129,7 @@ public class StagingManager : MonoBehaviour {
 
 
     /// <summary>
-    /// SucessOrFaileに使用する
+    /// SuccessOrFailedに使用する
     /// </summary>
     private string SuccessOrFailedStr;
 
@@ -231,7 +231,7 @@ public class StagingManager : MonoBehaviour {
 
 
     // 挑戦を消して欲しい時に使う
-    private event System.Action destoryChallengeTextCallBackMethod;
+    private event System.Action destroyChallengeTextCallBackMethod;
 
 
 
@@ -279,7 +279,7 @@ public class StagingManager : MonoBehaviour {
         lastUpdateCharacter = -1;
         stagingInfoCount = 0;
         stagingStatusCount = 0;
-        stagingStatus = "roop";
+        stagingStatus = "loop";
     }
 
     private void FillCurrentText(string val) {
@@ -336,7 +336,7 @@ public class StagingManager : MonoBehaviour {
 
         // 中断させる
         stagingCoroutineState = "already";
-        destoryChallengeTextCallBackMethod();
+        destroyChallengeTextCallBackMethod();
 
         if(val) {
 
@@ -359,7 +359,7 @@ public class StagingManager : MonoBehaviour {
 			audioManager.Challenge(3);
 
             SuccessOrFailedStr = "F";
-            // ShuccessOrFailedの処理をするために、配列を差し替える。
+            // SuccessOrFailedの処理をするために、配列を差し替える。
             currentText = scenarios[5];
             FillCurrentText(currentText);
 
@@ -486,7 +486,7 @@ public class StagingManager : MonoBehaviour {
 
 
 				// 特定時にステータスの増減が起こる
-				if (displayCharacterCount >= int.Parse(stagingStatusBox[currentLine][stagingStatusCount][1]) && stagingStatus == "roop") {
+				if (displayCharacterCount >= int.Parse(stagingStatusBox[currentLine][stagingStatusCount][1]) && stagingStatus == "loop") {
 
                     do {
                         StartCoroutine(PlusStatusCoroutine(stagingStatusBox[currentLine][stagingStatusCount]));
@@ -564,7 +564,7 @@ public class StagingManager : MonoBehaviour {
 	}
 
     /// <summary>
-    /// ondupdate用、そのままだとコルーチンができないので、メソッド化
+    /// onupdate用、そのままだとコルーチンができないので、メソッド化
     /// </summary>
     /// <param name="val">Value.</param>
     private void OnUpdateEffectPanelPositionX(float val) {
@@ -574,7 +574,7 @@ public class StagingManager : MonoBehaviour {
 
 	/// <summary>
 	/// Creates the chr.
-	/// switch文でChrのPrefebを見る
+	/// switch文でChrのPrefabを見る
 	/// </summary>
 	/// <returns>The chr.</returns>
 	/// <param name="chrNumber">Chr number.</param>
@@ -665,11 +665,11 @@ public class StagingManager : MonoBehaviour {
             audioManager.Staging(1);
 
             // 吹き出し
-            var baloonBrotherHekomiPanelIns = Instantiate(startBalloonHekomiPanel);
-			baloonBrotherHekomiPanelIns.transform.SetParent(testCanvas.transform, false);
+            var balloonBrotherHekomiPanelIns = Instantiate(startBalloonHekomiPanel);
+			balloonBrotherHekomiPanelIns.transform.SetParent(testCanvas.transform, false);
 
 			// 疑似的にアニメーションさせる
-			iTween.ScaleFrom(baloonBrotherHekomiPanelIns, Vector3.zero, 0.5f);
+			iTween.ScaleFrom(balloonBrotherHekomiPanelIns, Vector3.zero, 0.5f);
 
 
 			break;
@@ -713,12 +713,12 @@ public class StagingManager : MonoBehaviour {
 			audioManager.Staging(1);
 
 			// 吹き出し
-			var parentBaloonHekomiPanelIns = Instantiate(startBalloonHekomiPanel);
-			parentBaloonHekomiPanelIns.transform.SetParent(testCanvas.transform, false);
-			parentBaloonHekomiPanelIns.GetComponentInChildren<Text>().text = "父です";
+			var parentBalloonHekomiPanelIns = Instantiate(startBalloonHekomiPanel);
+			parentBalloonHekomiPanelIns.transform.SetParent(testCanvas.transform, false);
+			parentBalloonHekomiPanelIns.GetComponentInChildren<Text>().text = "父です";
 
 			// 疑似的にアニメーションさせる
-			iTween.ScaleFrom(parentBaloonHekomiPanelIns, Vector3.zero, 0.5f);
+			iTween.ScaleFrom(parentBalloonHekomiPanelIns, Vector3.zero, 0.5f);
 
 			break;
 
@@ -864,7 +864,7 @@ public class StagingManager : MonoBehaviour {
 
 
 			// 挑戦の表示を消す
-			destoryChallengeTextCallBackMethod = () => {
+			destroyChallengeTextCallBackMethod = () => {
 				if(middle2ChallengeTextInstance.activeSelf) {
 					middle2ChallengeTextInstance.GetComponentInChildren<Text>().text = string.Empty;
                 }
@@ -1385,42 +1385,42 @@ public class StagingManager : MonoBehaviour {
 		audioManager.PopUpStatus(1);
 
 		var statusTextIns = Instantiate(statusText);
-		Text textCompornent = statusTextIns.GetComponentInChildren<Text>();
+		Text textComponent = statusTextIns.GetComponentInChildren<Text>();
 
 		if (stagingStatusPart[2] == "200") {
-			textCompornent.color = new Color32(13, 71, 161, 255); //青色系
+			textComponent.color = new Color32(13, 71, 161, 255); //青色系
 		} else if (stagingStatusPart[2] == "80") {
-			textCompornent.color = new Color32(21, 101, 192, 255); //青色系
+			textComponent.color = new Color32(21, 101, 192, 255); //青色系
 		} else if (stagingStatusPart[2] == "40") {
-			textCompornent.color = new Color32(25, 118, 210, 255); //青色系
+			textComponent.color = new Color32(25, 118, 210, 255); //青色系
 		} else if (stagingStatusPart[2] == "20") {
-			textCompornent.color = new Color32(30, 136, 229, 255); //青色系
+			textComponent.color = new Color32(30, 136, 229, 255); //青色系
 		} else if (stagingStatusPart[2] == "10") {
-			textCompornent.color = new Color32(244, 67, 54, 255); //赤色系
+			textComponent.color = new Color32(244, 67, 54, 255); //赤色系
 		} else if (stagingStatusPart[2] == "7") {
-			textCompornent.color = new Color32(239, 83, 80, 255); //赤色系
+			textComponent.color = new Color32(239, 83, 80, 255); //赤色系
 		} else if (stagingStatusPart[2] == "5") {
-			textCompornent.color = new Color32(229, 115, 115, 255); //赤色系
+			textComponent.color = new Color32(229, 115, 115, 255); //赤色系
 		} else if (stagingStatusPart[2] == "4") {
-			textCompornent.color = new Color32(239, 154, 154, 255); //赤色系
+			textComponent.color = new Color32(239, 154, 154, 255); //赤色系
 		} else if (stagingStatusPart[2] == "3") {
-			textCompornent.color = new Color32(255, 236, 179, 255); //黄色系
+			textComponent.color = new Color32(255, 236, 179, 255); //黄色系
 		} else if (stagingStatusPart[2] == "2") {
-			textCompornent.color = new Color32(255, 248, 225, 255); //黄色系
+			textComponent.color = new Color32(255, 248, 225, 255); //黄色系
 		}
 
 		statusTextIns.transform.SetParent(statusTextParent.transform, false);
-		textCompornent.text = SentenceManager.ConvertStatusText(stagingStatusPart[0]) + "+" + stagingStatusPart[2];
-		textCompornent.fontSize = Mathf.RoundToInt(Screen.height / 10f);
+		textComponent.text = SentenceManager.ConvertStatusText(stagingStatusPart[0]) + "+" + stagingStatusPart[2];
+		textComponent.fontSize = Mathf.RoundToInt(Screen.height / 10f);
 
 		// 出現時のポジション、遅延時間、実行時間を計算して、PopUp。
-		Vector3 fromPositon = new Vector3(
+		Vector3 fromPosition = new Vector3(
 										  Random.Range(Screen.width * 0.35f, Screen.width * 0.9f), 
 										  Random.Range(Screen.height * 0.25f, Screen.height * 0.8f), 
 										  0f);
 		float delayTime = Random.Range(0.25f, 0.45f);
 		float duringTime = Random.Range(0.5f, 1.5f);
-		iTween.MoveFrom(statusTextIns, iTween.Hash("position", fromPositon, "delay", delayTime, "time", duringTime, "easeType", iTween.EaseType.easeInCirc));
+		iTween.MoveFrom(statusTextIns, iTween.Hash("position", fromPosition, "delay", delayTime, "time", duringTime, "easeType", iTween.EaseType.easeInCirc));
 		yield return new WaitForSeconds(delayTime + duringTime);
 
         // 暫定Lvを上げる
