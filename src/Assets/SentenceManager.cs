@@ -95,7 +95,7 @@ public class SentenceManager : MonoBehaviour {
 		//基礎パラメータ量の算定
 		DecideBaseStatusCount (statusHash);
 		//status量の算定
-		DesideStatus (statusHash);
+		DecideStatus (statusHash);
 		//status結果から職業の算定
 		DecideJob (statusHash);
 		//参照する文章パターンの算定
@@ -226,7 +226,7 @@ public class SentenceManager : MonoBehaviour {
 
 
 	//ステータス決定
-	private void DesideStatus(string statusHash)
+	private void DecideStatus(string statusHash)
 	{
 		int i = 0;
 		int j = 4;

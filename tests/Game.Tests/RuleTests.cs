@@ -39,7 +39,7 @@ public class RuleTests : GameTest
 		var bands = new[] { 10L, 11, 20, 21, 30, 31, 100, 101, 1000, 1001, 10000, 10001, 100000, 100001,
 			1000000, 1000001, 10000000, 10000001, 100000000, 100000001, 1000000000, 1000000001 };
 		Assert.Equal(new[] { "J", "I", "I", "H", "H", "G", "G", "E", "E", "D", "D", "C", "C", "B",
-			"B", "A", "A", "S", "S", "SS", "SS", "SSS" }, bands.Select(s => (string)Call(result, "DesideRank", s)));
+			"B", "A", "A", "S", "S", "SS", "SS", "SSS" }, bands.Select(s => (string)Call(result, "DecideRank", s)));
 	}
 
 	[Fact]

@@ -74,7 +74,7 @@ public class ResultManager : MonoBehaviour
 			));
 		
 		yield return null;
-		rankText.text = DesideRank(score);
+		rankText.text = DecideRank(score);
 		StartCoroutine(ViewUiButtonCoroutine());
 	}
 	
@@ -137,7 +137,7 @@ public class ResultManager : MonoBehaviour
 		Destroy(lvIns);
 	}
 	
-	private string DesideRank(long score)
+	private string DecideRank(long score)
 	{
 		if (score > 1000000000) return "SSS"; //10億
 		if (score > 100000000)  return "SS"; //1億
