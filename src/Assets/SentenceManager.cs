@@ -31,8 +31,8 @@ public class SentenceManager : MonoBehaviour {
 	private string[] sentenceMiddle2 = new string[5];
 	private string[] sentenceMiddle3 = new string[3];
 	private string[] sentenceEnd = new string[7];
-	private string[] sentenceFaild = new string[5];
-	private string[] sentenceEndFaild = new string[7];
+	private string[] sentenceFailed = new string[5];
+	private string[] sentenceEndFailed = new string[7];
 	private string[] sentenceBox = new string[]{"", "", "", "", "", "", ""};
 	private string[][][] enemyStatusStaging;
 	private string[][][] powerStatusStaging;
@@ -610,7 +610,7 @@ public class SentenceManager : MonoBehaviour {
 
 				valueStrSearchingId = string.Format("SELECT * FROM StatusList WHERE id = {0} LIMIT 1;", useIDBox[j]);
 				dataTable = database.ExecuteQuery(valueStrSearchingId);
-				this.enemyStatusStaging[i] = this.statusPatern (dataTable.Rows, statusHash);
+				this.enemyStatusStaging[i] = this.statusPattern (dataTable.Rows, statusHash);
 
 				j++;
 			}
@@ -627,7 +627,7 @@ public class SentenceManager : MonoBehaviour {
 
 				valueStrSearchingId = string.Format("SELECT * FROM StatusList WHERE id = {0} LIMIT 1;", useIDBox[j]);
 				dataTable = database.ExecuteQuery(valueStrSearchingId);
-				this.powerStatusStaging[i] = this.statusPatern (dataTable.Rows, statusHash);
+				this.powerStatusStaging[i] = this.statusPattern (dataTable.Rows, statusHash);
 				j++;
 			}
 		}
@@ -644,7 +644,7 @@ public class SentenceManager : MonoBehaviour {
 
 				valueStrSearchingId = string.Format("SELECT * FROM StatusList WHERE id = {0} LIMIT 1;", useIDBox[j]);
 				dataTable = database.ExecuteQuery(valueStrSearchingId);
-				this.challengeStatusStaging[i] = this.statusPatern (dataTable.Rows, statusHash);
+				this.challengeStatusStaging[i] = this.statusPattern (dataTable.Rows, statusHash);
 				j++;
 			}
 		}
@@ -660,7 +660,7 @@ public class SentenceManager : MonoBehaviour {
 
 				valueStrSearchingId = string.Format("SELECT * FROM StatusList WHERE id = {0} LIMIT 1;", useIDBox[j]);
 				dataTable = database.ExecuteQuery(valueStrSearchingId);
-				this.middlePositionStatusStaging[i] = this.statusPatern (dataTable.Rows, statusHash);
+				this.middlePositionStatusStaging[i] = this.statusPattern (dataTable.Rows, statusHash);
 				j++;
 			}
 		}
@@ -677,7 +677,7 @@ public class SentenceManager : MonoBehaviour {
 
 				valueStrSearchingId = string.Format("SELECT * FROM StatusList WHERE id = {0} LIMIT 1;", useIDBox[j]);
 				dataTable = database.ExecuteQuery(valueStrSearchingId);
-				this.comprehensionStatusStaging[i] = this.statusPatern (dataTable.Rows, statusHash);
+				this.comprehensionStatusStaging[i] = this.statusPattern (dataTable.Rows, statusHash);
 				j++;
 			}
 		}
@@ -694,7 +694,7 @@ public class SentenceManager : MonoBehaviour {
 
 					valueStrSearchingId = string.Format ("SELECT * FROM StatusList WHERE id = {0} LIMIT 1;", JobId);
 					dataTable = database.ExecuteQuery (valueStrSearchingId);
-					this.jobStatusStaging [i] = this.statusPatern (dataTable.Rows, statusHash);
+					this.jobStatusStaging [i] = this.statusPattern (dataTable.Rows, statusHash);
 				} else {//それ以外はいつもどおり
 					string valueStrSearchingId = string.Format ("SELECT name FROM Job WHERE id = {0} LIMIT 1;", useIDBox[j]);
 					DataTable dataTable = database.ExecuteQuery (valueStrSearchingId);
@@ -702,7 +702,7 @@ public class SentenceManager : MonoBehaviour {
 
 					valueStrSearchingId = string.Format ("SELECT * FROM StatusList WHERE id = {0} LIMIT 1;", useIDBox[j]);
 					dataTable = database.ExecuteQuery (valueStrSearchingId);
-					this.jobStatusStaging [i] = this.statusPatern (dataTable.Rows, statusHash);
+					this.jobStatusStaging [i] = this.statusPattern (dataTable.Rows, statusHash);
 					j++;
 				}
 			}
@@ -719,7 +719,7 @@ public class SentenceManager : MonoBehaviour {
 
 				valueStrSearchingId = string.Format("SELECT * FROM StatusList WHERE id = {0} LIMIT 1;", useIDBox[j]);
 				dataTable = database.ExecuteQuery(valueStrSearchingId);
-				this.lifeStatusStaging[i] = this.statusPatern (dataTable.Rows, statusHash);
+				this.lifeStatusStaging[i] = this.statusPattern (dataTable.Rows, statusHash);
 				j++;
 			}
 		}
@@ -735,7 +735,7 @@ public class SentenceManager : MonoBehaviour {
 
 				valueStrSearchingId = string.Format("SELECT * FROM StatusList WHERE id = {0} LIMIT 1;", useIDBox[j]);
 				dataTable = database.ExecuteQuery(valueStrSearchingId);
-				this.placeStatusStaging[i] = this.statusPatern (dataTable.Rows, statusHash);
+				this.placeStatusStaging[i] = this.statusPattern (dataTable.Rows, statusHash);
 				j++;
 			}
 		}
@@ -768,7 +768,7 @@ public class SentenceManager : MonoBehaviour {
 	}
 
 	//演出のtiming調整
-	private string[][] statusPatern(List<DataRow> dataRow, string statusHash)
+	private string[][] statusPattern(List<DataRow> dataRow, string statusHash)
 	{
 		int j = 0;
 
@@ -1336,33 +1336,33 @@ public class SentenceManager : MonoBehaviour {
 
 		switch (this.sentencePattern [5]) {
 		case 1:
-			this.sentenceFaild [0] = "ある時 ";
-			this.sentenceFaild [1] = this.challengeSentence [ch];
-			this.sentenceFaild [2] = " 見事に失敗し そのことで ";
-			this.sentenceFaild [3] = this.comprehensionSentence [c];
-			this.sentenceFaild [4] = "と 気付きました ";
+			this.sentenceFailed [0] = "ある時 ";
+			this.sentenceFailed [1] = this.challengeSentence [ch];
+			this.sentenceFailed [2] = " 見事に失敗し そのことで ";
+			this.sentenceFailed [3] = this.comprehensionSentence [c];
+			this.sentenceFailed [4] = "と 気付きました ";
 			this.stagingInfoBox [5] = new string[][]{
-				new string[]{ (this.sentenceFaild [0].Length + this.sentenceFaild [1].Length).ToString(), "middle2-Challenge", "挑戦" },
-				new string[]{ (this.sentenceFaild [0].Length + this.sentenceFaild [1].Length + this.sentenceFaild [2].Length).ToString(), "middle2-Discovery", this.sentenceFaild [3] }
+				new string[]{ (this.sentenceFailed [0].Length + this.sentenceFailed [1].Length).ToString(), "middle2-Challenge", "挑戦" },
+				new string[]{ (this.sentenceFailed [0].Length + this.sentenceFailed [1].Length + this.sentenceFailed [2].Length).ToString(), "middle2-Discovery", this.sentenceFailed [3] }
 			};
 
-			j = this.sentenceFaild [0].Length + this.sentenceFaild [1].Length + this.sentenceFaild [2].Length + this.sentenceFaild [3].Length + this.sentenceFaild [4].Length;
+			j = this.sentenceFailed [0].Length + this.sentenceFailed [1].Length + this.sentenceFailed [2].Length + this.sentenceFailed [3].Length + this.sentenceFailed [4].Length;
 			this.stagingStatusBox [5] = this.DecideStatusStaging(statusHash, this.challengeStatusStaging[ch], 3, sentenceMiddle2 [0].Length + sentenceMiddle2 [1].Length + 1, j, 2);
 			ch++;
 			c++;
 			break;
 		case 2:
-			this.sentenceFaild [0] = "ある時 ";
-			this.sentenceFaild [1] = this.challengeSentence [ch];
-			this.sentenceFaild [2] = " ";
-			this.sentenceFaild [3] = this.enemySentence [e];
-			this.sentenceFaild [4] = "に 屈する形で 失敗して しまいます ";
+			this.sentenceFailed [0] = "ある時 ";
+			this.sentenceFailed [1] = this.challengeSentence [ch];
+			this.sentenceFailed [2] = " ";
+			this.sentenceFailed [3] = this.enemySentence [e];
+			this.sentenceFailed [4] = "に 屈する形で 失敗して しまいます ";
 			this.stagingInfoBox [5] = new string[][]{
-				new string[]{ (this.sentenceFaild [0].Length + this.sentenceFaild [1].Length).ToString(), "middle2-Challenge", "挑戦" },
-				new string[]{ (this.sentenceFaild [0].Length + this.sentenceFaild [1].Length + 3).ToString(), "middle2-Lose", this.sentenceFaild [3] }
+				new string[]{ (this.sentenceFailed [0].Length + this.sentenceFailed [1].Length).ToString(), "middle2-Challenge", "挑戦" },
+				new string[]{ (this.sentenceFailed [0].Length + this.sentenceFailed [1].Length + 3).ToString(), "middle2-Lose", this.sentenceFailed [3] }
 			};
 
-			j = this.sentenceFaild [0].Length + this.sentenceFaild [1].Length + this.sentenceFaild [2].Length + this.sentenceFaild [3].Length + this.sentenceFaild [4].Length;
+			j = this.sentenceFailed [0].Length + this.sentenceFailed [1].Length + this.sentenceFailed [2].Length + this.sentenceFailed [3].Length + this.sentenceFailed [4].Length;
 			this.stagingStatusBox [5] = this.DecideStatusStaging(statusHash, this.challengeStatusStaging[ch], 2, sentenceMiddle2 [0].Length + sentenceMiddle2 [1].Length + 1, j, 2);
 			ch++;
 			e++;
@@ -1453,20 +1453,20 @@ public class SentenceManager : MonoBehaviour {
 			j = this.sentenceEnd [0].Length + this.sentenceEnd [1].Length + this.sentenceEnd [2].Length + this.sentenceEnd [3].Length + this.sentenceEnd [4].Length + this.sentenceEnd [5].Length + this.sentenceEnd [6].Length;
 			this.stagingStatusBox [4] = this.DecideStatusStaging(statusHash, this.jobStatusStaging[jo], 13, 0, j, 4);
 
-			this.sentenceEndFaild [0] = "しかし 最後は ";
-			this.sentenceEndFaild [1] = this.powerSentence [p];
-			this.sentenceEndFaild [2] = "で ";
-			this.sentenceEndFaild [3] = preJobSentence[0] + this.jobSentence [jo];
-			this.sentenceEndFaild [4] = "に なることが 出来たようです そして 一生を ";
-			this.sentenceEndFaild [5] = this.lifeSentence [l];
-			this.sentenceEndFaild [6] = "で 終わりました";
+			this.sentenceEndFailed [0] = "しかし 最後は ";
+			this.sentenceEndFailed [1] = this.powerSentence [p];
+			this.sentenceEndFailed [2] = "で ";
+			this.sentenceEndFailed [3] = preJobSentence[0] + this.jobSentence [jo];
+			this.sentenceEndFailed [4] = "に なることが 出来たようです そして 一生を ";
+			this.sentenceEndFailed [5] = this.lifeSentence [l];
+			this.sentenceEndFailed [6] = "で 終わりました";
 			this.stagingInfoBox [6] = new string[][]{
-				new string[]{ this.sentenceEndFaild [0].Length.ToString(), "end-Power", this.sentenceEndFaild [1] },
-				new string[]{ (this.sentenceEndFaild [0].Length + this.sentenceEndFaild [1].Length + this.sentenceEndFaild [2].Length).ToString(), "end-Job", this.sentenceEndFaild [3] },
-				new string[]{ (this.sentenceEndFaild [0].Length + this.sentenceEndFaild [1].Length + this.sentenceEndFaild [2].Length + this.sentenceEndFaild [3].Length + this.sentenceEndFaild [4].Length).ToString(), "end-Life", this.sentenceEndFaild [5] }
+				new string[]{ this.sentenceEndFailed [0].Length.ToString(), "end-Power", this.sentenceEndFailed [1] },
+				new string[]{ (this.sentenceEndFailed [0].Length + this.sentenceEndFailed [1].Length + this.sentenceEndFailed [2].Length).ToString(), "end-Job", this.sentenceEndFailed [3] },
+				new string[]{ (this.sentenceEndFailed [0].Length + this.sentenceEndFailed [1].Length + this.sentenceEndFailed [2].Length + this.sentenceEndFailed [3].Length + this.sentenceEndFailed [4].Length).ToString(), "end-Life", this.sentenceEndFailed [5] }
 			};
 
-			j = this.sentenceEndFaild [0].Length + this.sentenceEndFaild [1].Length + this.sentenceEndFaild [2].Length + this.sentenceEndFaild [3].Length + this.sentenceEndFaild [4].Length + this.sentenceEndFaild [5].Length + this.sentenceEndFaild [6].Length;
+			j = this.sentenceEndFailed [0].Length + this.sentenceEndFailed [1].Length + this.sentenceEndFailed [2].Length + this.sentenceEndFailed [3].Length + this.sentenceEndFailed [4].Length + this.sentenceEndFailed [5].Length + this.sentenceEndFailed [6].Length;
 			this.stagingStatusBox [6] = this.DecideStatusStaging(statusHash, this.jobStatusStaging[jo], 13, 0, j, 4);
 			p++;
 			jo++;
@@ -1489,20 +1489,20 @@ public class SentenceManager : MonoBehaviour {
 			j = this.sentenceEnd [0].Length + this.sentenceEnd [1].Length + this.sentenceEnd [2].Length + this.sentenceEnd [3].Length + this.sentenceEnd [4].Length + this.sentenceEnd [5].Length + this.sentenceEnd [6].Length;
 			this.stagingStatusBox [4] = this.DecideStatusStaging(statusHash, this.jobStatusStaging[jo], 12, 0, j, 4);
 
-			this.sentenceEndFaild [0] = "しかし 最終的には ";
-			this.sentenceEndFaild [1] = this.preJobSentence[0] + this.jobSentence [jo];
-			this.sentenceEndFaild [2] = "に なることが 出来たようです そして ";
-			this.sentenceEndFaild [3] = this.placeSentence [pl];
-			this.sentenceEndFaild [4] = "で ";
-			this.sentenceEndFaild [5] = this.lifeSentence [l];
-			this.sentenceEndFaild [6] = "を 過ごして 一生を 終えました";
+			this.sentenceEndFailed [0] = "しかし 最終的には ";
+			this.sentenceEndFailed [1] = this.preJobSentence[0] + this.jobSentence [jo];
+			this.sentenceEndFailed [2] = "に なることが 出来たようです そして ";
+			this.sentenceEndFailed [3] = this.placeSentence [pl];
+			this.sentenceEndFailed [4] = "で ";
+			this.sentenceEndFailed [5] = this.lifeSentence [l];
+			this.sentenceEndFailed [6] = "を 過ごして 一生を 終えました";
 			this.stagingInfoBox [6] = new string[][]{
-				new string[]{ this.sentenceEndFaild [0].Length.ToString(), "end-Job", this.sentenceEndFaild [1] },
-				new string[]{ (this.sentenceEndFaild [0].Length + this.sentenceEndFaild [1].Length + this.sentenceEndFaild [2].Length).ToString(), "end-Place", this.sentenceEndFaild [3] },
-				new string[]{ (this.sentenceEndFaild [0].Length + this.sentenceEndFaild [1].Length + this.sentenceEndFaild [2].Length + this.sentenceEndFaild [3].Length + this.sentenceEndFaild [4].Length).ToString(), "end-Life", this.sentenceEndFaild [5] }
+				new string[]{ this.sentenceEndFailed [0].Length.ToString(), "end-Job", this.sentenceEndFailed [1] },
+				new string[]{ (this.sentenceEndFailed [0].Length + this.sentenceEndFailed [1].Length + this.sentenceEndFailed [2].Length).ToString(), "end-Place", this.sentenceEndFailed [3] },
+				new string[]{ (this.sentenceEndFailed [0].Length + this.sentenceEndFailed [1].Length + this.sentenceEndFailed [2].Length + this.sentenceEndFailed [3].Length + this.sentenceEndFailed [4].Length).ToString(), "end-Life", this.sentenceEndFailed [5] }
 			};
 
-			j = this.sentenceEndFaild [0].Length + this.sentenceEndFaild [1].Length + this.sentenceEndFaild [2].Length + this.sentenceEndFaild [3].Length + this.sentenceEndFaild [4].Length + this.sentenceEndFaild [5].Length + this.sentenceEndFaild [6].Length;
+			j = this.sentenceEndFailed [0].Length + this.sentenceEndFailed [1].Length + this.sentenceEndFailed [2].Length + this.sentenceEndFailed [3].Length + this.sentenceEndFailed [4].Length + this.sentenceEndFailed [5].Length + this.sentenceEndFailed [6].Length;
 			this.stagingStatusBox [6] = this.DecideStatusStaging(statusHash, this.jobStatusStaging[jo], 12, 0, j, 4);
 
 			jo++;
@@ -1528,23 +1528,23 @@ public class SentenceManager : MonoBehaviour {
 
 			j = this.sentenceEnd [0].Length + this.sentenceEnd [1].Length + this.sentenceEnd [2].Length + this.sentenceEnd [3].Length + this.sentenceEnd [4].Length + this.sentenceEnd [5].Length + this.sentenceEnd [6].Length + this.sentenceEnd [7].Length + this.sentenceEnd [8].Length;
 			this.stagingStatusBox [4] = this.DecideStatusStaging(statusHash, this.jobStatusStaging[jo], 11, 0, j, 4);
-			this.sentenceEndFaild = new string[9];
-			this.sentenceEndFaild [0] = "しかし最後は ";
-			this.sentenceEndFaild [1] = this.enemySentence [e];
-			this.sentenceEndFaild [2] = "を ";
-			this.sentenceEndFaild [3] = this.powerSentence [p];
-			this.sentenceEndFaild [4] = "で 跳ね除けて ";
-			this.sentenceEndFaild [5] = preJobSentence[0] + this.jobSentence [jo];
-			this.sentenceEndFaild [6] = "に なることが 出来ました そして 一生を ";
-			this.sentenceEndFaild [7] = this.lifeSentence [l];
-			this.sentenceEndFaild [8] = "で 終わりました";
+			this.sentenceEndFailed = new string[9];
+			this.sentenceEndFailed [0] = "しかし最後は ";
+			this.sentenceEndFailed [1] = this.enemySentence [e];
+			this.sentenceEndFailed [2] = "を ";
+			this.sentenceEndFailed [3] = this.powerSentence [p];
+			this.sentenceEndFailed [4] = "で 跳ね除けて ";
+			this.sentenceEndFailed [5] = preJobSentence[0] + this.jobSentence [jo];
+			this.sentenceEndFailed [6] = "に なることが 出来ました そして 一生を ";
+			this.sentenceEndFailed [7] = this.lifeSentence [l];
+			this.sentenceEndFailed [8] = "で 終わりました";
 			this.stagingInfoBox [6] = new string[][]{
-				new string[]{ this.sentenceEndFaild [0].Length.ToString(), "end-Except", this.sentenceEndFaild [1], this.sentenceEndFaild [3] },
-				new string[]{ (this.sentenceEndFaild [0].Length + this.sentenceEndFaild [1].Length + this.sentenceEndFaild [2].Length + this.sentenceEndFaild [3].Length + this.sentenceEndFaild [4].Length ).ToString(), "end-Job", this.sentenceEndFaild [5] },
-				new string[]{ (this.sentenceEndFaild [0].Length + this.sentenceEndFaild [1].Length + this.sentenceEndFaild [2].Length + this.sentenceEndFaild [3].Length + this.sentenceEndFaild [4].Length + this.sentenceEndFaild [5].Length + this.sentenceEndFaild [6].Length).ToString(), "end-Life", this.sentenceEndFaild [7] }
+				new string[]{ this.sentenceEndFailed [0].Length.ToString(), "end-Except", this.sentenceEndFailed [1], this.sentenceEndFailed [3] },
+				new string[]{ (this.sentenceEndFailed [0].Length + this.sentenceEndFailed [1].Length + this.sentenceEndFailed [2].Length + this.sentenceEndFailed [3].Length + this.sentenceEndFailed [4].Length ).ToString(), "end-Job", this.sentenceEndFailed [5] },
+				new string[]{ (this.sentenceEndFailed [0].Length + this.sentenceEndFailed [1].Length + this.sentenceEndFailed [2].Length + this.sentenceEndFailed [3].Length + this.sentenceEndFailed [4].Length + this.sentenceEndFailed [5].Length + this.sentenceEndFailed [6].Length).ToString(), "end-Life", this.sentenceEndFailed [7] }
 			};
 
-			j = this.sentenceEndFaild [0].Length + this.sentenceEndFaild [1].Length + this.sentenceEndFaild [2].Length + this.sentenceEndFaild [3].Length + this.sentenceEndFaild [4].Length + this.sentenceEndFaild [5].Length + this.sentenceEndFaild [6].Length + this.sentenceEndFaild [7].Length + this.sentenceEndFaild [8].Length;
+			j = this.sentenceEndFailed [0].Length + this.sentenceEndFailed [1].Length + this.sentenceEndFailed [2].Length + this.sentenceEndFailed [3].Length + this.sentenceEndFailed [4].Length + this.sentenceEndFailed [5].Length + this.sentenceEndFailed [6].Length + this.sentenceEndFailed [7].Length + this.sentenceEndFailed [8].Length;
 			this.stagingStatusBox [6] = this.DecideStatusStaging(statusHash, this.jobStatusStaging[jo], 11, 0, j, 4);
 			e++;
 			p++;
@@ -1568,20 +1568,20 @@ public class SentenceManager : MonoBehaviour {
 			j = this.sentenceEnd [0].Length + this.sentenceEnd [1].Length + this.sentenceEnd [2].Length + this.sentenceEnd [3].Length + this.sentenceEnd [4].Length + this.sentenceEnd [5].Length + this.sentenceEnd [6].Length;
 			this.stagingStatusBox [4] = this.DecideStatusStaging(statusHash, this.jobStatusStaging[jo], 10, 0, j, 4);
 
-			this.sentenceEndFaild [0] = "そして それからも ";
-			this.sentenceEndFaild [1] = this.enemySentence [e];
-			this.sentenceEndFaild [2] = "に 抵抗し続けた所 いつのまにか ";
-			this.sentenceEndFaild [3] = this.preJobSentence[0] + this.jobSentence [jo];
-			this.sentenceEndFaild [4] = "に なることが 出来たようです その後は ";
-			this.sentenceEndFaild [5] = this.lifeSentence [l];
-			this.sentenceEndFaild [6] = "を 送り 一生を 終えました";
+			this.sentenceEndFailed [0] = "そして それからも ";
+			this.sentenceEndFailed [1] = this.enemySentence [e];
+			this.sentenceEndFailed [2] = "に 抵抗し続けた所 いつのまにか ";
+			this.sentenceEndFailed [3] = this.preJobSentence[0] + this.jobSentence [jo];
+			this.sentenceEndFailed [4] = "に なることが 出来たようです その後は ";
+			this.sentenceEndFailed [5] = this.lifeSentence [l];
+			this.sentenceEndFailed [6] = "を 送り 一生を 終えました";
 			this.stagingInfoBox [6] = new string[][]{
-				new string[]{ this.sentenceEndFaild [0].Length.ToString(), "end-Resistance", this.sentenceEndFaild [1] },
-				new string[]{ (this.sentenceEndFaild [0].Length + this.sentenceEndFaild [1].Length + this.sentenceEndFaild [2].Length).ToString(), "end-Job", this.sentenceEndFaild [3] },
-				new string[]{ (this.sentenceEndFaild [0].Length + this.sentenceEndFaild [1].Length + this.sentenceEndFaild [2].Length + this.sentenceEndFaild [3].Length + this.sentenceEndFaild [4].Length).ToString(), "end-Life", this.sentenceEndFaild [5] }
+				new string[]{ this.sentenceEndFailed [0].Length.ToString(), "end-Resistance", this.sentenceEndFailed [1] },
+				new string[]{ (this.sentenceEndFailed [0].Length + this.sentenceEndFailed [1].Length + this.sentenceEndFailed [2].Length).ToString(), "end-Job", this.sentenceEndFailed [3] },
+				new string[]{ (this.sentenceEndFailed [0].Length + this.sentenceEndFailed [1].Length + this.sentenceEndFailed [2].Length + this.sentenceEndFailed [3].Length + this.sentenceEndFailed [4].Length).ToString(), "end-Life", this.sentenceEndFailed [5] }
 			};
 
-			j = this.sentenceEndFaild [0].Length + this.sentenceEndFaild [1].Length + this.sentenceEndFaild [2].Length + this.sentenceEndFaild [3].Length + this.sentenceEndFaild [4].Length + this.sentenceEndFaild [5].Length + this.sentenceEndFaild [6].Length;
+			j = this.sentenceEndFailed [0].Length + this.sentenceEndFailed [1].Length + this.sentenceEndFailed [2].Length + this.sentenceEndFailed [3].Length + this.sentenceEndFailed [4].Length + this.sentenceEndFailed [5].Length + this.sentenceEndFailed [6].Length;
 			this.stagingStatusBox [6] = this.DecideStatusStaging(statusHash, this.jobStatusStaging[jo], 10, 0, j, 4);
 			e++;
 			jo++;
@@ -1649,7 +1649,7 @@ public class SentenceManager : MonoBehaviour {
 		foreach (string text in sentenceMiddle2) {
 			this.sentenceBox [2] = this.sentenceBox [2] + text;
 		};
-		foreach (string text in sentenceFaild) {
+		foreach (string text in sentenceFailed) {
 			this.sentenceBox [5] = this.sentenceBox [5] + text;
 		};
 		foreach (string text in sentenceMiddle3) {
@@ -1658,7 +1658,7 @@ public class SentenceManager : MonoBehaviour {
 		foreach (string text in sentenceEnd) {
 			this.sentenceBox [4] = this.sentenceBox [4] + text;
 		};
-		foreach (string text in sentenceEndFaild) {
+		foreach (string text in sentenceEndFailed) {
 			this.sentenceBox [6] = this.sentenceBox [6] + text;
 		};
 
