@@ -73,7 +73,7 @@ public static class Scenes
 		selectCanvas.AddComponent<Canvas>();
 		var select = main.selectCanvasManager = selectCanvas.AddComponent<SelectCanvasManager>();
 		select.statusButtons = Enumerable.Range(0, 25)
-			.Select(i => Button("Status_" + SentenceManager.SwtichStatusText(i), selectCanvas, "")).ToArray();
+			.Select(i => Button("Status_" + SentenceManager.SwitchStatusText(i), selectCanvas, "")).ToArray();
 		select.selectedText = Label("SelectedStatus", selectCanvas);
 		select.decideButton = Button("DecideButton", selectCanvas, "決定", false);
 

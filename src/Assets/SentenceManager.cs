@@ -778,7 +778,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["Pedigree"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["Pedigree"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (0),"1"};
+				box[j] = new string[]{SwitchStatusText (0),"1"};
 				j++;
 			}
 		}
@@ -786,7 +786,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["Sports"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["Sports"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (1),"1"};
+				box[j] = new string[]{SwitchStatusText (1),"1"};
 				j++;
 			}
 		}
@@ -795,7 +795,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["Music"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["Music"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (2),"1"};
+				box[j] = new string[]{SwitchStatusText (2),"1"};
 				j++;
 			}
 		}
@@ -804,7 +804,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["Illust"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["Illust"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (3),"1"};
+				box[j] = new string[]{SwitchStatusText (3),"1"};
 				j++;
 			}
 		}
@@ -813,7 +813,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["Literature"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["Literature"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (4),"1"};
+				box[j] = new string[]{SwitchStatusText (4),"1"};
 				j++;
 			}
 		}
@@ -822,7 +822,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["Machine"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["Machine"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (5),"1"};
+				box[j] = new string[]{SwitchStatusText (5),"1"};
 				j++;
 			}
 		}
@@ -831,7 +831,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["Communication"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["Communication"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (6),"1"};
+				box[j] = new string[]{SwitchStatusText (6),"1"};
 				j++;
 			}
 		}
@@ -840,7 +840,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["Education"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["Education"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (7),"1"};
+				box[j] = new string[]{SwitchStatusText (7),"1"};
 				j++;
 			}
 		}
@@ -849,7 +849,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["Medicine"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["Medicine"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (8),"1"};
+				box[j] = new string[]{SwitchStatusText (8),"1"};
 				j++;
 			}
 		}
@@ -858,7 +858,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["Entertainment"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["Entertainment"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (9),"1"};
+				box[j] = new string[]{SwitchStatusText (9),"1"};
 				j++;
 			}
 		}
@@ -867,7 +867,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["Nature"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["Nature"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (10),"1"};
+				box[j] = new string[]{SwitchStatusText (10),"1"};
 				j++;
 			}
 		}
@@ -876,7 +876,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["Craftsman"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["Craftsman"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (11),"1"};
+				box[j] = new string[]{SwitchStatusText (11),"1"};
 				j++;
 			}
 		}
@@ -885,7 +885,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["Physical"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["Physical"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (12),"1"};
+				box[j] = new string[]{SwitchStatusText (12),"1"};
 				j++;
 			}
 		}
@@ -894,7 +894,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["Servant"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["Servant"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (13),"1"};
+				box[j] = new string[]{SwitchStatusText (13),"1"};
 				j++;
 			}
 		}
@@ -903,7 +903,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["Brain"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["Brain"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (14),"1"};
+				box[j] = new string[]{SwitchStatusText (14),"1"};
 				j++;
 			}
 		}
@@ -912,7 +912,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["Food"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["Food"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (15),"1"};
+				box[j] = new string[]{SwitchStatusText (15),"1"};
 				j++;
 			}
 		}
@@ -921,7 +921,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["Creator"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["Creator"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (16),"1"};
+				box[j] = new string[]{SwitchStatusText (16),"1"};
 				j++;
 			}
 		}
@@ -930,7 +930,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["ForeignCo"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["ForeignCo"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (17),"1"};
+				box[j] = new string[]{SwitchStatusText (17),"1"};
 				j++;
 			}
 		}
@@ -939,7 +939,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["Aesthetics"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["Aesthetics"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (18),"1"};
+				box[j] = new string[]{SwitchStatusText (18),"1"};
 				j++;
 			}
 		}
@@ -949,7 +949,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["Business"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["Business"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (19),"1"};
+				box[j] = new string[]{SwitchStatusText (19),"1"};
 				j++;
 			}
 		}
@@ -958,7 +958,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["Mathematics"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["Mathematics"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (20),"1"};
+				box[j] = new string[]{SwitchStatusText (20),"1"};
 				j++;
 			}
 		}
@@ -967,7 +967,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["Law"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["Law"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (21),"1"};
+				box[j] = new string[]{SwitchStatusText (21),"1"};
 				j++;
 			}
 		}
@@ -976,7 +976,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["Individual"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["Individual"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (22),"1"};
+				box[j] = new string[]{SwitchStatusText (22),"1"};
 				j++;
 			}
 		}
@@ -985,7 +985,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["Curiosity"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["Curiosity"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (23),"1"};
+				box[j] = new string[]{SwitchStatusText (23),"1"};
 				j++;
 			}
 		}
@@ -994,7 +994,7 @@ public class SentenceManager : MonoBehaviour {
 		if ((int)dataRow [0] ["Fantasy"] > 0) {
 			for (int i = 0; i < (int)dataRow [0] ["Fantasy"]; i++) {
 				Array.Resize (ref box, j + 1);
-				box[j] = new string[]{SwtichStatusText (24),"1"};
+				box[j] = new string[]{SwitchStatusText (24),"1"};
 				j++;
 			}
 		}
@@ -1015,7 +1015,7 @@ public class SentenceManager : MonoBehaviour {
 		while (j < 5 && !specialName) {
 			Array.Resize (ref box, j + 1);
 			int aa = int.Parse (statusHash.Substring (j, 4)) % 25;
-			box [j] = new String[] { SwtichStatusText (aa), "1" };
+			box [j] = new String[] { SwitchStatusText (aa), "1" };
 			j++;
 		}
 
@@ -1038,7 +1038,7 @@ public class SentenceManager : MonoBehaviour {
 
 
 	//素質文字取得
-	public static string SwtichStatusText(int key)
+	public static string SwitchStatusText(int key)
 	{
 		switch (key) {
 		case 0:

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 // 名付けの後、素質を5つ選ぶキャンバス
 public class SelectCanvasManager : MonoBehaviour
 {
-	public GameObject[] statusButtons;	//25個。SentenceManager.SwtichStatusTextの順
+	public GameObject[] statusButtons;	//25個。SentenceManager.SwitchStatusTextの順
 	public GameObject decideButton;	//決定ボタン(MainManager.PushNewLifeButton)
 	public Text selectedText;	//選んだ素質
 
@@ -18,7 +18,7 @@ public class SelectCanvasManager : MonoBehaviour
 		for (int i = 0; i < statusButtons.Length; i++)
 		{
 			statusButtons[i].SetActive(true);
-			statusButtons[i].GetComponentInChildren<Text>().text = SentenceManager.ConvertStatusText(SentenceManager.SwtichStatusText(i));
+			statusButtons[i].GetComponentInChildren<Text>().text = SentenceManager.ConvertStatusText(SentenceManager.SwitchStatusText(i));
 		}
 		selectedText.text = string.Empty;
 		decideButton.SetActive(false);
@@ -32,7 +32,7 @@ public class SelectCanvasManager : MonoBehaviour
 		selectedStatus.Add(key);
 		for (int i = 0; i < statusButtons.Length; i++)
 		{
-			if (SentenceManager.SwtichStatusText(i) == key) statusButtons[i].SetActive(false);
+			if (SentenceManager.SwitchStatusText(i) == key) statusButtons[i].SetActive(false);
 		}
 		selectedText.text = string.Join("\u00A0", selectedStatus.ConvertAll(SentenceManager.ConvertStatusText));
 
@@ -49,7 +49,7 @@ public class SelectCanvasManager : MonoBehaviour
 		{
 			for (int no = 0; no < 25; no++)
 			{
-				if (SentenceManager.SwtichStatusText(no) == selectedStatus[i]) SentenceManager.PlusStatus(no, 1);
+				if (SentenceManager.SwitchStatusText(no) == selectedStatus[i]) SentenceManager.PlusStatus(no, 1);
 			}
 			CurrentState.addStatus[i] = selectedStatus[i];
 		}
